@@ -82,7 +82,7 @@ public static class Scenes
         g.pages = new[] { Obj("page 0"), Obj("page 1") };
 
         g.players = Obj("car", Obj("cars", tag: "cars"));
-        var spawns = Obj("spawn points", active: false);
+        var spawns = Obj("spawn points", active: false); // markers, read for their places only
         g.positions = Enumerable.Range(0, Levels).Select(i => Obj("spawn " + (i + 1), spawns)).ToArray();
         for (int i = 0; i < Levels; i++) g.positions[i].transform.position = new Vector3(100 * i, 0, 50);
 
