@@ -43,14 +43,14 @@ public static class Player
     static void Click(string method, string argument)
     {
         const BindingFlags flags = BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly;
-        object target = Engine.Objects.SelectMany(o => o.GetComponents<MonoBehaviour>()).FirstOrDefault(b => b.GetType().GetMethod(method, flags) != null);
-        target ??= typeof(AdsManager).GetMethod(method, flags) != null ? AdsManager.Instance : null;
+        var (target, info) = Engine.Objects.SelectMany(o => o.GetComponents<MonoBehaviour>()).Append<object>(AdsManager.Instance)
+            .Select(t => (t, t.GetType().GetMethod(method, flags))).FirstOrDefault(f => f.Item2 != null);
         if (target == null)
         {
             Console.WriteLine($"nothing answers {method}");
             return;
         }
-        var parameters = target.GetType().GetMethod(method, flags).GetParameters();
+        var parameters = info.GetParameters();
         object[] args;
         try
         {
