@@ -9,7 +9,7 @@ public class lookscript : MonoBehaviour {
 	void Start () {
 		if (target == null)
        {
-			target = GameObject.FindGameObjectWithTag("heli").transform;
+			target = GameObject.FindGameObjectWithTag("heli")?.transform;
        }
 	}
 	
@@ -18,9 +18,9 @@ public class lookscript : MonoBehaviour {
 	{
 		if (target == null)
        {
-           target = GameObject.FindGameObjectWithTag("heli").transform;
+           target = GameObject.FindGameObjectWithTag("heli")?.transform;
        }
 
-       transform.LookAt(target);
+       if (target != null) transform.LookAt(target);
 	}
 }

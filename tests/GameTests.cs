@@ -356,5 +356,15 @@ public class GameTests
         heli.position = new Vector3(-30, 5, -40);
         Frames(1);
         Assert.True(Vector3.Distance(Vector3.Normalize(heli.position - look.position), look.forward) < 1e-4f);
+
+        // With no heli in the scene it waits, then finds the heli once there is one.
+        heli.gameObject.SetActive(false);
+        look = new GameObject("look2").transform;
+        look.gameObject.AddComponent<lookscript>();
+        Frames(2);
+        Assert.DoesNotContain("error", Said());
+        heli.gameObject.SetActive(true);
+        Frames(1);
+        Assert.True(Vector3.Distance(Vector3.Normalize(heli.position - look.position), look.forward) < 1e-4f);
     }
 }
