@@ -352,10 +352,11 @@ public class GameTests
         StartLevel(1);
         var look = Obj("lookscript").transform;
         var heli = Obj("heli").transform;
-        Assert.True(Vector3.Distance(Vector3.Normalize(heli.position - look.position), look.forward) < 1e-4f);
+        bool Faces(Transform from) => Vector3.Distance(Vector3.Normalize(heli.position - from.position), from.forward) < 1e-4f;
+        Assert.True(Faces(look));
         heli.position = new Vector3(-30, 5, -40);
         Frames(1);
-        Assert.True(Vector3.Distance(Vector3.Normalize(heli.position - look.position), look.forward) < 1e-4f);
+        Assert.True(Faces(look));
 
         // With no heli in the scene it waits, then finds the heli once there is one.
         heli.gameObject.SetActive(false);
@@ -365,6 +366,6 @@ public class GameTests
         Assert.DoesNotContain("error", Said());
         heli.gameObject.SetActive(true);
         Frames(1);
-        Assert.True(Vector3.Distance(Vector3.Normalize(heli.position - look.position), look.forward) < 1e-4f);
+        Assert.True(Faces(look));
     }
 }
