@@ -49,11 +49,11 @@ public class gameplay : MonoBehaviour {
 		 /// </summary>
 		 IEnumerator pagesset()
 		 {
-			 int aa =0;
-			 while(aa<=50)
+			 int frame =0;
+			 while(frame<=50)
 			 {
 				 yield return new WaitForSeconds(0f);
-				 aa ++;
+				 frame ++;
 			 }
 			
        pages[0].SetActive(false);
@@ -67,11 +67,11 @@ public class gameplay : MonoBehaviour {
 		 /// </summary>
 		 IEnumerator pagessettt()
 		 {
-			 int aa =0;
-			 while(aa<=50)
+			 int frame =0;
+			 while(frame<=50)
 			 {
 				 yield return new WaitForSeconds(0f);
-				 aa ++;
+				 frame ++;
 			 }
        pages[0].SetActive(false);
         pages[1].SetActive(false);
@@ -82,11 +82,11 @@ public class gameplay : MonoBehaviour {
 		 /// </summary>
 		 IEnumerator timestartnow()
 		 {
-             int aa =0;
-			 while(aa<=50)
+             int frame =0;
+			 while(frame<=50)
 			 {
 				 yield return new WaitForSeconds(0f);
-				 aa ++;
+				 frame ++;
 			 }
 			   timesDelayed =true;
 		 }
