@@ -436,7 +436,7 @@ public class gameplay : MonoBehaviour {
        // the display from rounding up before a second has fully passed.
        int minutes = Mathf.FloorToInt(timer / 60F);
         int seconds = Mathf.FloorToInt(timer - minutes * 60);
-        timeText.text = string.Empty + string.Format("{00:00}:{01:00}", minutes, seconds);
+        timeText.text = string.Format("{00:00}:{01:00}", minutes, seconds);
         
             if (GamePlayPannel.active)
             {
